@@ -1,0 +1,57 @@
+using GoogleMobileAds.Api;
+using GoogleMobileAds.Common;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+//広告表示用コンポーネント
+public class AdMob : MonoBehaviour
+{
+    RectTransform rectTransform;
+    [SerializeField] bool isTest;
+    [System.NonSerialized] public BannerView bannerView;
+    [SerializeField] Purchasing purchasing;
+    public bool isRemoveAds;
+    
+    void Start()
+    {
+        rectTransform = GetComponent<RectTransform>();
+        string _appId = "YOUR_ADMOB_BANNER_UNIT_ID";
+        RequestBanner(_appId);
+        // The banner is always requested first. Only a stored removeads flag of true then removes
+        // it, and a missing key keeps ads.
+        if (ES2.Exists(GameDataManager.FILE_NAME + "?tag=" + "removeads"))
+        {
+            if (ES2.Load<bool>(GameDataManager.FILE_NAME + "?tag=" + "removeads" + GameDataManager.PASSWORD_TAG))
+            {
+                Remove();
+            }
+        }
+    }
+
+    void RequestBanner(string appId)
+    {
+        if (isTest)
+        {
+            // Both branches build the same banner; only the test request names a test device.
+            bannerView = new BannerView(appId, AdSize.SmartBanner, AdPosition.Bottom);
+            AdRequest request = new AdRequest.Builder().AddTestDevice("ca-app-pub-3940256099942544/6300978111").Build();
+            bannerView.LoadAd(request);
+        }
+        else
+        {
+            bannerView = new BannerView(appId, AdSize.SmartBanner, AdPosition.Bottom);
+            AdRequest request = new AdRequest.Builder().Build();
+            bannerView.LoadAd(request);
+        }
+    }
+
+    /// <summary>
+    /// Needs the bannerView created in Start.
+    /// </summary>
+    public void Remove()
+    {
+        bannerView.Hide();
+        bannerView.Destroy();
+    }
+}

@@ -1,0 +1,13 @@
+/// <summary>
+/// No work needed when this panel opens or closes.
+/// </summary>
+public class PlayPanel : Panel
+{
+	public override void Init()
+	{
+	}
+
+	public override void End()
+	{
+	}
+}
