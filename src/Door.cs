@@ -79,7 +79,7 @@ public class Door : MonoBehaviour {
 
     void Update() {
         Vector2 pos = transform.position;
-        if (playButtonsLayout.layoutType == PlayButtonsLayout.LAYOUT_TYPE.RIGHT_HAND) {
+        if (playButtonsLayout.layoutType == PlayButtonsLayout.LAYOUT_TYPE.RIGHT) {
             // Doors ease toward step times 32 units; once past 128 units the door is destroyed.
             // Direction flips with the hand layout.
             pos.x = Mathf.Lerp(pos.x, step * MOVE_DIST, moveSpeed * Time.deltaTime);

@@ -112,7 +112,7 @@ public class DoorGenerator : MonoBehaviour {
         obj.name = prefab.name;
         curDoor = obj.GetComponent<Door>();
 
-        if (playButtonsLayout.layoutType == PlayButtonsLayout.LAYOUT_TYPE.RIGHT_HAND) {
+        if (playButtonsLayout.layoutType == PlayButtonsLayout.LAYOUT_TYPE.RIGHT) {
             obj.transform.position = new Vector3(-INIT_GEN_POS, 0, 0);
         } else {
             obj.transform.position = new Vector3(INIT_GEN_POS, 0, 0);

@@ -330,7 +330,7 @@ public class PlaySceneManager : MonoBehaviour
 						popUpText.centerPos = new Vector2(0, 100);
 
 						// 遷移パネルをリザルトパネルに変更する
-						panelChanger.ChangePanel(PanelChanger.PANEL.RESULT);
+						panelChanger.ChangePanel((int)PanelManager.Name.Result);
 
 						// スコアのセーブフラグ : true
 						saveFlag = true;
