@@ -59,8 +59,7 @@ static class Game
     public static Door Door(this Host host, int state)
     {
         host.Play("wait 0.05");
-        Transform doors = host.scene.doorGenerator.transform;
-        Door door = doors.GetChild(doors.childCount - 1).GetComponent<Door>();
+        Door door = host.scene.doorGenerator.transform.Cast<Transform>().Last().GetComponent<Door>();
         door.state = state;
         return door;
     }

@@ -192,7 +192,12 @@ public class JobTests
         Assert.NotNull(GameObject.Find("OpRightPanel"));
         Assert.Null(GameObject.Find("OpLeftPanel"));
         host.Play("wait 1.7");
+        Door first = host.Door(Door.STATE_LOCKED);
+        Assert.InRange(first.transform.position.x, -96, -1);
+        host.Play("tap OKButton");
         Assert.InRange(host.Door(Door.STATE_OPENED).transform.position.x, -96, -1);
+        host.Play("wait 1");
+        Assert.InRange(first.transform.position.x, 16, 32);
     }
 
     [Fact]

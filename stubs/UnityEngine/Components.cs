@@ -12,8 +12,7 @@ namespace UnityEngine
 
     public class RangeAttribute : PropertyAttribute
     {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+        public RangeAttribute(float min, float max) { }
     }
 
     public class ExecuteInEditMode : Attribute { }
@@ -75,12 +74,9 @@ namespace UnityEngine
 
     public class RenderTexture : Object
     {
-        public readonly int width, height;
         public FilterMode filterMode = FilterMode.Bilinear;
 
-        public RenderTexture(int width, int height) { this.width = width; this.height = height; }
-
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(width, height); }
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(); }
         public static void ReleaseTemporary(RenderTexture temp) { }
     }
 

@@ -19,9 +19,9 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
         // While a scene loads no message is sent; Loaded sends OnEnable to what is active.
-        public static bool loading { get; private set; } = true;
-        public static float time { get; private set; }
-        public static int frameCount { get; private set; }
+        static bool loading = true;
+        internal static float time;
+        internal static int frameCount;
         public static bool quitRequested { get; internal set; }
 
         public static void Clear()
@@ -84,7 +84,7 @@ namespace UnityEngine
             coroutines.RemoveAll(co => co.done);
             foreach (Camera cam in Live<Camera>().ToList())
                 foreach (Behaviour b in Own(cam.gameObject))
-                    if (b.Running) Message(b, "OnRenderImage", new RenderTexture(Screen.width, Screen.height), new RenderTexture(Screen.width, Screen.height));
+                    if (b.Running) Message(b, "OnRenderImage", new RenderTexture(), new RenderTexture());
             while (destroyQueue.Count > 0)
             {
                 var go = destroyQueue[0] as GameObject;

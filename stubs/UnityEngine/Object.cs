@@ -198,7 +198,6 @@ namespace UnityEngine
         public Quaternion rotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
         public Transform parent { get; private set; }
-        public int childCount { get { return children.Count; } }
 
         public void SetParent(Transform newParent)
         {
@@ -206,8 +205,6 @@ namespace UnityEngine
             parent = newParent;
             newParent?.children.Add(this);
         }
-
-        public Transform GetChild(int index) { return children[index]; }
 
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }
