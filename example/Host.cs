@@ -38,7 +38,9 @@ public class Host
                 Frame();
                 break;
             case "type":
-                GameObject.Find(arg).GetComponent<InputField>().text = words.Length > 2 ? words[2] : string.Empty;
+                InputField field = GameObject.Find(arg)?.GetComponent<InputField>();
+                if (field) field.text = words.Length > 2 ? words[2] : string.Empty;
+                else Console.WriteLine("No active input field named " + arg);
                 Frame();
                 break;
             case "wait":
