@@ -25,8 +25,7 @@ public static class ES2
         Dictionary<string, Entry> entries = Read(file);
         string json = JsonSerializer.Serialize(value);
         entries[tag] = password == null ? new Entry { data = json } : new Entry { encrypted = true, data = Encrypt(json, password) };
-        Directory.CreateDirectory(saveFolder);
-        File.WriteAllText(file, JsonSerializer.Serialize(entries));
+        Write(file, entries);
     }
 
     public static T Load<T>(string path)
@@ -55,11 +54,10 @@ public static class ES2
         {
             File.Delete(file);
         }
-        else if (Exists(path))
+        else
         {
             Dictionary<string, Entry> entries = Read(file);
-            entries.Remove(tag);
-            File.WriteAllText(file, JsonSerializer.Serialize(entries));
+            if (entries.Remove(tag)) Write(file, entries);
         }
     }
 
@@ -77,6 +75,12 @@ public static class ES2
     static Dictionary<string, Entry> Read(string file)
     {
         return File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, Entry>>(File.ReadAllText(file)) : new Dictionary<string, Entry>();
+    }
+
+    static void Write(string file, Dictionary<string, Entry> entries)
+    {
+        Directory.CreateDirectory(saveFolder);
+        File.WriteAllText(file, JsonSerializer.Serialize(entries));
     }
 
     static string Text(string path)

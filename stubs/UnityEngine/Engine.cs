@@ -91,7 +91,7 @@ namespace UnityEngine
                 destroyQueue.RemoveAt(0);
                 if (!go) continue;
                 List<GameObject> tree = Tree(go).ToList();
-                Change(Behaviours(go), () => tree.ForEach(g => { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }));
+                Change(tree.SelectMany(Own), () => tree.ForEach(g => { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }));
                 go.transform.SetParent(null);
                 objects.RemoveAll(tree.Contains);
             }
