@@ -84,7 +84,7 @@ public class Scene
 
         // Play
         GameObject play = panels[2];
-        PopUpText popUpText = Add<PopUpText>(Label("PopUpText", play).gameObject, "isRunning", true, "startPos", new Vector2(0, -64), "endPos", new Vector2(0, 160),
+        PopUpText popUpText = Add<PopUpText>(Label("PopUpText", play).gameObject, "startPos", new Vector2(0, -64), "endPos", new Vector2(0, 160),
             "startColor", new Color32(255, 255, 255, 0), "endColor", new Color32(255, 255, 255, 0));
         Text variableTitle = Label("VariableTitle", play);
         GameObject time = Label("Time", play).gameObject;

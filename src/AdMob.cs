@@ -33,9 +33,9 @@ public class AdMob : MonoBehaviour
     {
         if (isTest)
         {
-            // Both branches build the same banner; only the test request names a test device.
-            bannerView = new BannerView(appId, AdSize.SmartBanner, AdPosition.Bottom);
-            AdRequest request = new AdRequest.Builder().AddTestDevice("ca-app-pub-3940256099942544/6300978111").Build();
+            // The test banner shows the sample test unit in place of the real one.
+            bannerView = new BannerView("ca-app-pub-3940256099942544/6300978111", AdSize.SmartBanner, AdPosition.Bottom);
+            AdRequest request = new AdRequest.Builder().Build();
             bannerView.LoadAd(request);
         }
         else

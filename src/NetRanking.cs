@@ -223,6 +223,13 @@ public class NetRanking : MonoBehaviour
 			}
 			else
 			{
+				// A submitted player whose row is not in the list is out of rank; a matched row below
+				// overwrites this.
+				myRankText.text = string.Empty;
+				if (myObjectId != string.Empty)
+				{
+					noticeText.text = "残念ランク外…頑張れー!";
+				}
 				// Ranks are 1-based list positions, so tied scores still get different ranks.
 				int num = 1;
 				foreach (NCMBObject item in objList)

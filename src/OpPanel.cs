@@ -31,8 +31,8 @@ public class OpPanel : MonoBehaviour
 	private void OnEnable()
 	{
 		i = 0;
-		co = StartCoroutine("Blink");
 		image = GetComponent<Image>();
+		co = StartCoroutine("Blink");
 	}
 
 	private void OnDisable()

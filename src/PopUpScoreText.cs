@@ -45,6 +45,7 @@ public class PopUpScoreText : MonoBehaviour
 
 		// 開始位置に移動
 		pos = startPosition;
+		rectTransform.anchoredPosition = pos;
 	}
 
 	/// <summary>

@@ -111,17 +111,13 @@ public class PopUpText : MonoBehaviour
 	/// </summary>
 	public void Play()
 	{
-		// 動いてる
-		if (isRunning)
-		{
-			// 座標を開始座標にする
-			scene = POP_UP_SCENE.START;
-			pos = startPos;
-			rectTransform.anchoredPosition = pos;
+		// 座標を開始座標にする
+		scene = POP_UP_SCENE.START;
+		pos = startPos;
+		rectTransform.anchoredPosition = pos;
 
-			// カラーを開始カラーにする
-			gText.color = startColor;
-		}
+		// カラーを開始カラーにする
+		gText.color = startColor;
 
 		// 動いてるフラグをtrueにする
 		isRunning = true;
@@ -132,17 +128,13 @@ public class PopUpText : MonoBehaviour
 	/// </summary>
 	public void End()
 	{
-		// 動いてる
-		if (isRunning)
-		{
-			// 座標を中央座標にする
-			scene = POP_UP_SCENE.END;
-			pos = centerPos;
-			rectTransform.anchoredPosition = pos;
+		// 座標を中央座標にする
+		scene = POP_UP_SCENE.END;
+		pos = centerPos;
+		rectTransform.anchoredPosition = pos;
 
-			// カラーを中央カラーにする
-			gText.color = centerColor;
-		}
+		// カラーを中央カラーにする
+		gText.color = centerColor;
 
 		// 動いてるフラグをtrueにする
 		isRunning = true;

@@ -20,7 +20,6 @@ namespace GoogleMobileAds.Api
     {
         public class Builder
         {
-            public Builder AddTestDevice(string deviceId) { return this; }
             public AdRequest Build() { return new AdRequest(); }
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Com.LuisPedroFonseca.ProCamera2D;
+using NCMB;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -22,7 +23,7 @@ public class JobTests
         string output = Game.Capture(() => host = Game.Start((ID.SpeedModeHighScore, 1200)));
         host.Play("wait 1");
 
-        Assert.Contains("Banner requested", output);
+        Assert.Contains("Banner requested: ca-app-pub-3940256099942544/6300978111", output);
         Assert.Equal(0, host.scene.panelChanger.panelNumber);
         Assert.True(Vector2.Distance(((RectTransform)host.scene.panelManager.panels[0].transform).anchoredPosition, Vector2.zero) < 2);
         Assert.Equal(1200, GameDataManager.GetInt(ID.SpeedModeHighScore));
@@ -49,7 +50,13 @@ public class JobTests
     [Fact]
     public void SpeedMode_TheTimerRunsOutAndTheResultShowsTheRound()
     {
-        Host host = Game.Round("Speed", 3);
+        Host host = Game.Start();
+        host.scene.playSceneManager.playTime = 3;
+        host.Play("tap StartButton", "wait 1", "tap SpeedButton", "wait 1.5");
+        Text ready = Game.Get<Text>("PopUpText");
+        Assert.InRange(((RectTransform)ready.transform).anchoredPosition.y, 30, 36);
+        Assert.True(((Color32)ready.color).a > 200);
+        host.Play("wait 0.7");
         Assert.Equal("タイム", Game.Text("VariableTitle"));
         Assert.Equal("ヨーイ", Game.Text("PopUpText"));
         host.Door(Door.STATE_LOCKED);
@@ -169,6 +176,12 @@ public class JobTests
         Assert.Equal("2000000", Rows("Speed").Single(r => r[1].text == name)[2].text);
         int[] scores = Rows("Speed").Select(r => int.Parse(r[2].text)).ToArray();
         Assert.Equal(scores.OrderByDescending(s => s), scores);
+
+        new NCMBObject("SpeedModeClass") { ["name"] = "Other", ["score"] = 3000000 }.SaveAsync(e => { });
+        host.scene.speedRanking.rankGetLimit = 1;
+        host.Play("tap SpeedRankingSendButton", "wait 1.1");
+        Assert.Equal("", Game.Text("SpeedMyRank"));
+        Assert.Equal("残念ランク外…頑張れー!", Game.Text("SpeedRankingNotice"));
     }
 
     internal static Text[][] Rows(string mode)
