@@ -100,7 +100,7 @@ public class DoorGenerator : MonoBehaviour {
             score.isRunning = false;
         }
 
-        if (panelManager.isPanelChanging || panelManager.panelNumber != 2) return;
+        if (panelManager.isPanelChanging || panelManager.panelNumber != (int)PanelManager.Name.Play) return;
     }
 
     /// <summary>

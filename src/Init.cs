@@ -51,8 +51,8 @@ public class Init : MonoBehaviour {
 
     public void Stop() {
         GameDataManager.Save();
-        // The blocker covers only panel 2, the play panel.
-        if (panelManager.panelNumber == 2) {
+        // The blocker covers only the play panel.
+        if (panelManager.panelNumber == (int)PanelManager.Name.Play) {
             pauseBlocker.SetActive(true);
         }
         popUpText.enabled = false;

@@ -26,7 +26,7 @@ public class PanelChanger : MonoBehaviour
 		{
 			return;
 		}
-		if (panelNumber == 0)
+		if (panelNumber == (int)PanelManager.Name.Title)
 		{
 			DialogManager.Instance.ShowSelectDialog("ゲームを終了しますか？", delegate (bool result)
 			{
@@ -36,15 +36,17 @@ public class PanelChanger : MonoBehaviour
 				}
 			});
 		}
-		else if (panelNumber == 1 || panelNumber == 4 || panelNumber == 5 || panelNumber == 8 || panelNumber == 11 || panelNumber == 12)
+		else if (panelNumber == (int)PanelManager.Name.ModeSelect || panelNumber == (int)PanelManager.Name.Settings
+			|| panelNumber == (int)PanelManager.Name.Others || panelNumber == (int)PanelManager.Name.NetRankingModeSelect
+			|| panelNumber == (int)PanelManager.Name.Purchasing || panelNumber == (int)PanelManager.Name.Infomation)
 		{
-			ChangePanel(0);
+			ChangePanel((int)PanelManager.Name.Title);
 		}
-		else if (panelNumber == 3)
+		else if (panelNumber == (int)PanelManager.Name.Result)
 		{
-			ChangePanel(1);
+			ChangePanel((int)PanelManager.Name.ModeSelect);
 		}
-		else if (panelNumber == 2)
+		else if (panelNumber == (int)PanelManager.Name.Play)
 		{
 			if (init.isRunning)
 			{
@@ -53,30 +55,29 @@ public class PanelChanger : MonoBehaviour
 			}
 			popUpText.SetText(string.Empty);
 			init.Resume();
-			ChangePanel(1);
+			ChangePanel((int)PanelManager.Name.ModeSelect);
 		}
-		else if (panelNumber == 6 || panelNumber == 7)
+		else if (panelNumber == (int)PanelManager.Name.Stroy || panelNumber == (int)PanelManager.Name.Manual)
 		{
-			ChangePanel(5);
+			ChangePanel((int)PanelManager.Name.Others);
 		}
-		else if (panelNumber == 9 || panelNumber == 10)
+		else if (panelNumber == (int)PanelManager.Name.SpeedModeNetRanking || panelNumber == (int)PanelManager.Name.LifeModeNetRanking)
 		{
-			ChangePanel(8);
+			ChangePanel((int)PanelManager.Name.NetRankingModeSelect);
 		}
 	}
 
 	[EnumAction(typeof(PanelManager.Name))]
 	public void ChangePanel(int name)
 	{
-		PanelManager.Name name2 = (PanelManager.Name)name;
-		panelNumber = (int)name2;
+		panelNumber = name;
 		for (int i = 0; i < panelManagers.Length; i++)
 		{
 			panelManagers[i].panelNumber = panelNumber;
 			// A manager with fewer panels simply has none to show for this index.
 			if (panelManagers[i].panels.Length > panelNumber)
 			{
-				panelManagers[i].panels[panelNumber].SetActive(value: true);
+				panelManagers[i].panels[panelNumber].SetActive(true);
 			}
 		}
 	}

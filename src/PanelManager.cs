@@ -93,9 +93,9 @@ public class PanelManager : MonoBehaviour
 				}
 				else
 				{
-					// Clearing the selection is skipped while on index 4 (Settings), so the
-					// focused control there keeps focus.
-					if (panelNumber != 4)
+					// Clearing the selection is skipped while on Settings, so the focused control
+					// there keeps focus.
+					if (panelNumber != (int)Name.Settings)
 					{
 						EventSystem.current.SetSelectedGameObject(null);
 					}
@@ -109,7 +109,7 @@ public class PanelManager : MonoBehaviour
 						{
 							component.End();
 						}
-						panels[i].SetActive(value: false);
+						panels[i].SetActive(false);
 					}
 				}
 				panelRectTransform[i].anchoredPosition = anchoredPosition;
@@ -138,7 +138,7 @@ public class PanelManager : MonoBehaviour
 				position = Vector2.Lerp(position, closePosition, moveSpeed * Time.deltaTime);
 				if (isPanelChanging && panels[j].activeInHierarchy)
 				{
-					panels[j].SetActive(value: false);
+					panels[j].SetActive(false);
 				}
 			}
 			panels[j].transform.position = position;
