@@ -56,9 +56,8 @@ public class NetRanking : MonoBehaviour
 
 	private void OnEnable()
 	{
-		string @string = GameDataManager.GetString(GameDataManager.ID.PlayerName);
-		myNameText.text = @string;
-		playerName = @string;
+		playerName = GameDataManager.GetString(GameDataManager.ID.PlayerName);
+		myNameText.text = playerName;
 	}
 
 	private void SetButtonsInteractable(bool interactable)
@@ -102,17 +101,16 @@ public class NetRanking : MonoBehaviour
 	[EnumAction(typeof(PlaySceneManager.PLAY_TYPE))]
 	public void Send(int type)
 	{
-		PlaySceneManager.PLAY_TYPE type2 = (PlaySceneManager.PLAY_TYPE)type;
 		SetButtonsInteractable(false);
-		GetValues(type2);
+		GetValues((PlaySceneManager.PLAY_TYPE)type);
 
 		// Built before the checks so every branch shares one payload; only the save branches send
 		// it.
-		NCMBObject nCMBObject = new NCMBObject(className);
-		nCMBObject["name"] = playerName;
-		nCMBObject["score"] = score;
-		nCMBObject["okdoor"] = okDoor;
-		nCMBObject["layout"] = layout;
+		NCMBObject ncmbObject = new NCMBObject(className);
+		ncmbObject["name"] = playerName;
+		ncmbObject["score"] = score;
+		ncmbObject["okdoor"] = okDoor;
+		ncmbObject["layout"] = layout;
 
 		if (string.IsNullOrEmpty(playerName) || playerName.Length < 1)
 		{
@@ -131,10 +129,10 @@ public class NetRanking : MonoBehaviour
 			// of a new one being added for each send.
 			if (ES2.Exists(GameDataManager.FILE_NAME + "?tag=" + className))
 			{
-				nCMBObject.ObjectId = ES2.Load<string>(GameDataManager.FILE_NAME + "?tag=" + className + GameDataManager.PASSWORD_TAG);
-				NCMBQuery<NCMBObject> nCMBQuery = new NCMBQuery<NCMBObject>(className);
-				nCMBQuery.WhereEqualTo("objectId", nCMBObject.ObjectId);
-				nCMBQuery.FindAsync(delegate (List<NCMBObject> objList, NCMBException e)
+				ncmbObject.ObjectId = ES2.Load<string>(GameDataManager.FILE_NAME + "?tag=" + className + GameDataManager.PASSWORD_TAG);
+				NCMBQuery<NCMBObject> ncmbQuery = new NCMBQuery<NCMBObject>(className);
+				ncmbQuery.WhereEqualTo("objectId", ncmbObject.ObjectId);
+				ncmbQuery.FindAsync(delegate (List<NCMBObject> objList, NCMBException e)
 				{
 					if (e == null)
 					{
@@ -148,7 +146,7 @@ public class NetRanking : MonoBehaviour
 						}
 						else
 						{
-							nCMBObject.SaveAsync(delegate (NCMBException e2)
+							ncmbObject.SaveAsync(delegate (NCMBException e2)
 							{
 								Debug.Log("【SEND】" + playerName);
 								if (e2 != null)
@@ -172,7 +170,7 @@ public class NetRanking : MonoBehaviour
 			}
 			else
 			{
-				nCMBObject.SaveAsync(delegate (NCMBException e)
+				ncmbObject.SaveAsync(delegate (NCMBException e)
 				{
 					if (e != null)
 					{
@@ -183,7 +181,7 @@ public class NetRanking : MonoBehaviour
 					{
 						// The new id is kept so later sends update this same row and Receive can
 						// highlight it.
-						ES2.Save<string>(nCMBObject.ObjectId, GameDataManager.FILE_NAME + "?tag=" + className + GameDataManager.PASSWORD_TAG);
+						ES2.Save<string>(ncmbObject.ObjectId, GameDataManager.FILE_NAME + "?tag=" + className + GameDataManager.PASSWORD_TAG);
 						Receive(type);
 					}
 				});
@@ -194,27 +192,26 @@ public class NetRanking : MonoBehaviour
 	[EnumAction(typeof(PlaySceneManager.PLAY_TYPE))]
 	private void Receive(int type, bool sendFlag = false)
 	{
-		PlaySceneManager.PLAY_TYPE type2 = (PlaySceneManager.PLAY_TYPE)type;
 		// Cleared before the async fetch so old rows never mix with the new ones.
 		RemoveAllRankListData();
 		if (sendFlag)
 		{
-			GetValues(type2);
+			GetValues((PlaySceneManager.PLAY_TYPE)type);
 		}
 		NCMBObject ncmb = new NCMBObject(className);
 		ncmb["name"] = playerName;
 		ncmb["score"] = score;
 		ncmb["okdoor"] = okDoor;
 		ncmb["layout"] = layout;
-		NCMBQuery<NCMBObject> ncmbquery = new NCMBQuery<NCMBObject>(className);
-		ncmbquery.OrderByDescending("score");
-		ncmbquery.Limit = rankGetLimit;
+		NCMBQuery<NCMBObject> ncmbQuery = new NCMBQuery<NCMBObject>(className);
+		ncmbQuery.OrderByDescending("score");
+		ncmbQuery.Limit = rankGetLimit;
 		string myObjectId = string.Empty;
 		if (ES2.Exists(GameDataManager.FILE_NAME + "?tag=" + className))
 		{
 			myObjectId = ES2.Load<string>(GameDataManager.FILE_NAME + "?tag=" + className + GameDataManager.PASSWORD_TAG);
 		}
-		ncmbquery.FindAsync(delegate (List<NCMBObject> objList, NCMBException e)
+		ncmbQuery.FindAsync(delegate (List<NCMBObject> objList, NCMBException e)
 		{
 			if (e != null)
 			{
@@ -231,38 +228,38 @@ public class NetRanking : MonoBehaviour
 					noticeText.text = "残念ランク外…頑張れー!";
 				}
 				// Ranks are 1-based list positions, so tied scores still get different ranks.
-				int num = 1;
+				int rank = 1;
 				foreach (NCMBObject item in objList)
 				{
-					GameObject gameObject = Instantiate(rankListDataPrefab, Vector3.zero, Quaternion.identity, rankListDataParent);
-					RankListData component = gameObject.GetComponent<RankListData>();
-					component.SetText(string.Empty + num, string.Empty + Convert.ToString(item["name"]), string.Empty + Convert.ToInt32(item["score"]), string.Empty + Convert.ToInt32(item["okdoor"]), string.Empty + Convert.ToString(item["layout"]));
+					GameObject obj = Instantiate(rankListDataPrefab, Vector3.zero, Quaternion.identity, rankListDataParent);
+					RankListData rankListData = obj.GetComponent<RankListData>();
+					rankListData.SetText(string.Empty + rank, string.Empty + Convert.ToString(item["name"]), string.Empty + Convert.ToInt32(item["score"]), string.Empty + Convert.ToInt32(item["okdoor"]), string.Empty + Convert.ToString(item["layout"]));
 					// An empty id means this player never submitted, so no row is highlighted.
 					if (myObjectId != string.Empty && myObjectId == item.ObjectId)
 					{
-						component.HighlightText();
-						myRankText.text = string.Empty + num;
-						if (num == 1)
+						rankListData.HighlightText();
+						myRankText.text = string.Empty + rank;
+						if (rank == 1)
 						{
 							noticeText.text = "祝・1位!!!";
 						}
-						else if (num == 2)
+						else if (rank == 2)
 						{
 							noticeText.text = "祝・2位!!";
 						}
-						else if (num == 3)
+						else if (rank == 3)
 						{
 							noticeText.text = "祝・3位!";
 						}
-						else if (num >= 4 && num <= 10)
+						else if (rank >= 4 && rank <= 10)
 						{
 							noticeText.text = "TOP10入り!すごーい!";
 						}
-						else if (num >= 11 && num <= 50)
+						else if (rank >= 11 && rank <= 50)
 						{
 							noticeText.text = "TOP50入り！まだいけるぞ！";
 						}
-						else if (num >= 51 && num <= rankGetLimit)
+						else if (rank >= 51 && rank <= rankGetLimit)
 						{
 							noticeText.text = rankGetLimit + "以内にランクイン！";
 						}
@@ -271,7 +268,7 @@ public class NetRanking : MonoBehaviour
 							noticeText.text = "残念ランク外…頑張れー!";
 						}
 					}
-					num++;
+					rank++;
 				}
 				Init();
 			}
