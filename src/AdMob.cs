@@ -16,8 +16,8 @@ public class AdMob : MonoBehaviour
     void Start()
     {
         rectTransform = GetComponent<RectTransform>();
-        string _appId = "YOUR_ADMOB_BANNER_UNIT_ID";
-        RequestBanner(_appId);
+        string adUnitId = "YOUR_ADMOB_BANNER_UNIT_ID";
+        RequestBanner(adUnitId);
         // The banner is always requested first. Only a stored removeads flag of true then removes
         // it, and a missing key keeps ads.
         if (ES2.Exists(GameDataManager.FILE_NAME + "?tag=" + "removeads"))
@@ -29,7 +29,7 @@ public class AdMob : MonoBehaviour
         }
     }
 
-    void RequestBanner(string appId)
+    void RequestBanner(string adUnitId)
     {
         if (isTest)
         {
@@ -40,7 +40,7 @@ public class AdMob : MonoBehaviour
         }
         else
         {
-            bannerView = new BannerView(appId, AdSize.SmartBanner, AdPosition.Bottom);
+            bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
             AdRequest request = new AdRequest.Builder().Build();
             bannerView.LoadAd(request);
         }

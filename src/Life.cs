@@ -4,7 +4,7 @@ public class Life : MonoBehaviour {
     [SerializeField] GameObject[] hearts;
     public int count = 3;
 
-    void OnEnale() {
+    void OnEnable() {
 
     }
 

@@ -17,7 +17,7 @@ public class OpPanel : MonoBehaviour
 
 	private Coroutine co;
 
-	private int i;
+	private int blinkCount;
 
 	public float interval = 1f;
 
@@ -26,11 +26,11 @@ public class OpPanel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// i restarts at 0, so the first tick (i = 1) always shows secondColor.
+	/// blinkCount restarts at 0, so the first tick (blinkCount = 1) always shows secondColor.
 	/// </summary>
 	private void OnEnable()
 	{
-		i = 0;
+		blinkCount = 0;
 		image = GetComponent<Image>();
 		co = StartCoroutine("Blink");
 	}
@@ -45,8 +45,8 @@ public class OpPanel : MonoBehaviour
 	{
 		while (true)
 		{
-			i++;
-			if (i % 2 == 0)
+			blinkCount++;
+			if (blinkCount % 2 == 0)
 			{
 				if (image)
 				{

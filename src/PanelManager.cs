@@ -69,19 +69,19 @@ public class PanelManager : MonoBehaviour
 			for (int i = 0; i < panels.Length; i++)
 			{
 				Vector2 anchoredPosition = panelRectTransform[i].anchoredPosition;
-				Panel component = panels[i].GetComponent<Panel>();
+				Panel panel = panels[i].GetComponent<Panel>();
 				// Panels are indexed by the Name enum, so the panels array order must match it.
 				if (i == panelNumber)
 				{
 					anchoredPosition = Vector2.Lerp(anchoredPosition, openPosition, moveSpeed * Time.deltaTime);
-					float num = Vector2.Distance(anchoredPosition, openPosition);
+					float distance = Vector2.Distance(anchoredPosition, openPosition);
 					// Within 2 units counts as arrived. Init runs once, on the frame interactable
 					// goes from false to true.
-					if (num < 2f)
+					if (distance < 2f)
 					{
-						if (!panelCanvasGroup[i].interactable && component != null)
+						if (!panelCanvasGroup[i].interactable && panel != null)
 						{
-							component.Init();
+							panel.Init();
 						}
 						isPanelChanging = false;
 						panelCanvasGroup[i].interactable = true;
@@ -101,13 +101,13 @@ public class PanelManager : MonoBehaviour
 					}
 					panelCanvasGroup[i].interactable = false;
 					anchoredPosition = Vector2.Lerp(anchoredPosition, closePosition, moveSpeed * Time.deltaTime);
-					float num = Vector2.Distance(anchoredPosition, closePosition);
+					float distance = Vector2.Distance(anchoredPosition, closePosition);
 					// End runs only once, because the panel is deactivated in the same step.
-					if (num < 2f && panels[i].activeInHierarchy)
+					if (distance < 2f && panels[i].activeInHierarchy)
 					{
-						if (component != null)
+						if (panel != null)
 						{
-							component.End();
+							panel.End();
 						}
 						panels[i].SetActive(false);
 					}

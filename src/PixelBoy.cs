@@ -18,16 +18,16 @@ public class PixelBoy : MonoBehaviour
 		cam = GetComponent<Camera>();
 		if (!SystemInfo.supportsImageEffects)
 		{
-			base.enabled = false;
+			enabled = false;
 		}
 	}
 
 	private void Update()
 	{
-		float num = (float)cam.pixelHeight / (float)cam.pixelWidth;
+		float aspect = (float)cam.pixelHeight / cam.pixelWidth;
 		// The height follows the screen aspect; for example w 720 on a 1080x1920 screen gives
 		// 1280.
-		h = Mathf.RoundToInt(w * num);
+		h = Mathf.RoundToInt(w * aspect);
 	}
 
 	private void OnRenderImage(RenderTexture source, RenderTexture destination)

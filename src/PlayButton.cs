@@ -24,14 +24,14 @@ public class PlayButton : MonoBehaviour
 	{
 		// A PointerDown entry is used so the action fires on press, not on release as
 		// Button.onClick does. Needs an EventTrigger on the same object.
-		EventTrigger component = GetComponent<EventTrigger>();
+		EventTrigger eventTrigger = GetComponent<EventTrigger>();
 		EventTrigger.Entry entry = new EventTrigger.Entry();
 		entry.eventID = EventTriggerType.PointerDown;
 		entry.callback.AddListener(delegate (BaseEventData data)
 		{
 			OnPointerDownDelegate((PointerEventData)data);
 		});
-		component.triggers.Add(entry);
+		eventTrigger.triggers.Add(entry);
 		btn = GetComponent<Button>();
 	}
 
