@@ -82,6 +82,6 @@ public static class DataManager {
     public static void LocalDelete() {
         // Deletes the whole file by its bare name, which removes every tagged value at once,
         // including GameDataManager's entries in the same file.
-        ES2.Delete("data.hz3");
+        ES2.Delete(GameDataManager.FILE_NAME);
     }
 }

@@ -17,7 +17,7 @@ public class ObjectFloating : MonoBehaviour
 
 	private void Start()
 	{
-		pos = base.transform.position;
+		pos = transform.position;
 	}
 
 	private void Update()
@@ -27,6 +27,6 @@ public class ObjectFloating : MonoBehaviour
 		// instead of gliding.
 		pos.x = basePos.x + Matht.Sin((int)(frameCount * speed)) * amplitude.x;
 		pos.y = basePos.y + Matht.Cos((int)(frameCount * speed)) * amplitude.y;
-		base.transform.position = pos;
+		transform.position = pos;
 	}
 }
